@@ -1,0 +1,31 @@
+using UnityEngine;
+using System;
+using System.IO;
+
+public class SaveFile : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		string Line = "First line" + Environment.NewLine;
+		string docpath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+
+		// WriteAllText replaces any existing FileName.txt, so each start leaves exactly one line;
+		// the backslash separator assumes Windows-style paths.
+		File.WriteAllText(docpath + "\\FileName.txt",Line);
+
+		//String Array for storing massive string to be inserted into the file
+		string[] arry = new string[10];
+		for(var i=0; i<arry.Length; i++){
+			arry[i]="Hellow World"+ Environment.NewLine;
+			string str =arry[i];
+			// AppendAllText opens and closes the file on every pass and never truncates, so each
+			// run adds ten more lines.
+			File.AppendAllText(docpath + "\\WriteFile.txt",str);
+		}
+	}
+
+	// Update is called once per frame
+	void Update () {
+
+	}
+}
