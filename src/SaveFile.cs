@@ -7,11 +7,10 @@ public class SaveFile : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		string Line = "First line" + Environment.NewLine;
-		string docpath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+		string docpath = Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.Create);
 
-		// WriteAllText replaces any existing FileName.txt, so each start leaves exactly one line;
-		// the backslash separator assumes Windows-style paths.
-		File.WriteAllText(docpath + "\\FileName.txt",Line);
+		// WriteAllText replaces any existing FileName.txt, so each start leaves exactly one line.
+		File.WriteAllText(Path.Combine(docpath, "FileName.txt"),Line);
 
 		//String Array for storing massive string to be inserted into the file
 		string[] arry = new string[10];
@@ -20,7 +19,7 @@ public class SaveFile : MonoBehaviour {
 			string str =arry[i];
 			// AppendAllText opens and closes the file on every pass and never truncates, so each
 			// run adds ten more lines.
-			File.AppendAllText(docpath + "\\WriteFile.txt",str);
+			File.AppendAllText(Path.Combine(docpath, "WriteFile.txt"),str);
 		}
 	}
 

@@ -85,7 +85,7 @@ public class Scene3 : MonoBehaviour
 	}
 	/// <summary>
 	/// Filling starts only after the coffee layer tween ends, 1 s after the press (0.5 s delay plus
-	/// 0.5 s). A release before then stops nothing in Update.
+	/// 0.5 s). A release before then kills that tween in HandleBtnUp, so nothing fills.
 	/// </summary>
 	void Coffeefill()
 	{
@@ -98,6 +98,7 @@ public class Scene3 : MonoBehaviour
 		handlePress = false;
 		GameObject.Find("MachineHandle").transform.DORotate(new Vector3(0,0,-45),0.5f,RotateMode.LocalAxisAdd);
 		GameObject.Find("Needle").transform.DORotate(new Vector3(0,0,175),0.5f,RotateMode.LocalAxisAdd);
+		GameObject.Find("CoffeeLayer").transform.DOKill();
 		GameObject.Find("CoffeeLayer").transform.DOScale(new Vector2(0,0),0.25f);
 		GameObject.Find ("CoffeeMachineSound").GetComponent<AudioSource> ().Stop ();
 		hint.SetActive (true);
