@@ -41,7 +41,6 @@ namespace UnityEngine
 
 	public enum KeyCode { Escape }
 
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public class RequireComponent : Attribute
 	{
 		public Type type;
