@@ -37,6 +37,12 @@ public class GameTests : IDisposable
 		Engine.Frame();
 	}
 
+	static void PourThePowder()
+	{
+		Enter(3);
+		Play("wait 1", "drag PowderBowl -1 2.5", "wait 5.5");
+	}
+
 	static void Decorate()
 	{
 		Enter(4);
@@ -101,8 +107,7 @@ public class GameTests : IDisposable
 	[Fact]
 	public void BrewingPoursThePowderThenAHeldHandleFillsTheCup()
 	{
-		Enter(3);
-		Play("wait 1", "drag PowderBowl -1 2.5", "wait 5.5");
+		PourThePowder();
 		Assert.Equal(0, At("BowlPowder").localScale.x, 2);
 		Assert.Equal(5.2f, At("PowderBowl").position.x, 2);
 		Assert.True(Playing("Pour") && GameObject.Find("Hint") != null);
@@ -124,8 +129,8 @@ public class GameTests : IDisposable
 	[Fact]
 	public void AHandleReleasedEarlyFillsNothingAndALaterReleasePausesTheFilling()
 	{
-		Enter(3);
-		Play("wait 1", "drag PowderBowl -1 2.5", "wait 5.5", "press MachineHandle", "wait 0.5", "release MachineHandle", "wait 1.5");
+		PourThePowder();
+		Play("press MachineHandle", "wait 0.5", "release MachineHandle", "wait 1.5");
 		Assert.Equal(0, At("CupLayer").localScale.x);
 		Assert.Equal(0, At("MachineHandle").eulerAngles.z, 2);
 		Assert.Equal(0, At("Needle").eulerAngles.z, 2);
