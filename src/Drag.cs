@@ -45,10 +45,11 @@ public class Drag : MonoBehaviour
         // its story step.
         if (this.transform.name == "Blender")
         {
-            if (gameObject.transform.position.x > -13f || gameObject.transform.position.x < -11f || gameObject.transform.position.y > -1f || gameObject.transform.position.y < 1f)
+            if (gameObject.transform.position.x > -13f && gameObject.transform.position.x < -11f && gameObject.transform.position.y > -1f && gameObject.transform.position.y < 1f)
             {
                 // Removing this component stops further dragging, so the step is triggered only
-                // once.
+                // once. OnMouseUp then never runs, so the cursor is shown again here.
+                Cursor.visible = true;
                 Destroy(gameObject.GetComponent<Drag>());
                 // Needs an active object named Scene2 carrying a Scene2 component, or this call
                 // throws.
@@ -71,7 +72,7 @@ public class Drag : MonoBehaviour
 
         if (this.transform.name == "PowderBowl")
         {
-            if (gameObject.transform.position.x > -2f || gameObject.transform.position.x < 0f || gameObject.transform.position.y > 1.4f || gameObject.transform.position.y < 3.75f)
+            if (gameObject.transform.position.x > -2f && gameObject.transform.position.x < 0f && gameObject.transform.position.y > 1.4f && gameObject.transform.position.y < 3.75f)
             {
                 Destroy(gameObject.GetComponent<Drag>());
                 GameObject.Find("Scene3").GetComponent<Scene3>().BowlPutSuger();
@@ -84,7 +85,7 @@ public class Drag : MonoBehaviour
             // is in play and into the jug afterwards.
             if (GameManager.Instance.JugActive == false)
             {
-                if (gameObject.transform.position.x > -1f || gameObject.transform.position.x < 1f || gameObject.transform.position.y > -1f || gameObject.transform.position.y < 1f)
+                if (gameObject.transform.position.x > -1f && gameObject.transform.position.x < 1f && gameObject.transform.position.y > -1f && gameObject.transform.position.y < 1f)
                 {
                     Destroy(gameObject.GetComponent<Drag>());
                     GameObject.Find("Scene2").GetComponent<Scene2>().SpoonInBag();
@@ -92,7 +93,8 @@ public class Drag : MonoBehaviour
             }
             else // JugActive == true
             {
-                if (gameObject.transform.position.x > -1f || gameObject.transform.position.x < 1f || gameObject.transform.position.y > 0f || gameObject.transform.position.y < 3f)
+                // The bag's range, moved with the camera to the jug at x -6.4.
+                if (gameObject.transform.position.x > -7.4f && gameObject.transform.position.x < -5.4f && gameObject.transform.position.y > 0f && gameObject.transform.position.y < 3f)
                 {
                     Destroy(gameObject.GetComponent<Drag>());
                     GameObject.Find("Scene2").GetComponent<Scene2>().SpoonInJug();

@@ -23,6 +23,7 @@ public class Paint : MonoBehaviour
             int x = (int)Input.mousePosition.x;
             int y = (int)Input.mousePosition.y;
             image2d.SetPixel(x, y, Color.black);
+            image2d.Apply();
         }
     }
 }

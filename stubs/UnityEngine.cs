@@ -251,18 +251,23 @@ namespace UnityEngine
 	public class Texture2D : Object
 	{
 		readonly int width, height;
-		readonly Color[] pixels;
+		readonly Color[] pixels, shown;
 
 		public Texture2D(int width, int height)
 		{
 			this.width = width;
 			this.height = height;
 			pixels = new Color[width * height];
+			shown = new Color[width * height];
 		}
 
-		// Coordinates off the texture are clamped to its edge.
+		// Coordinates off the texture are clamped to its edge. SetPixel changes only the texture's copy in memory;
+		// the screen shows it after Apply.
 		public void SetPixel(int x, int y, Color color) { pixels[Index(x, y)] = color; }
 		public Color GetPixel(int x, int y) { return pixels[Index(x, y)]; }
+		public void Apply() { pixels.CopyTo(shown, 0); }
+		// Not Unity's: the host's view of the pixel that the screen shows.
+		public Color ShownPixel(int x, int y) { return shown[Index(x, y)]; }
 		int Index(int x, int y) { return Math.Clamp(y, 0, height - 1) * width + Math.Clamp(x, 0, width - 1); }
 	}
 

@@ -82,9 +82,13 @@ public class GameTests : IDisposable
 	public void GrindingScoopsTwiceGrindsPoursThePowderAndMovesOn()
 	{
 		Enter(2);
-		Play("wait 1", "drag Spoon 0 0", "wait 2.5");
+		Play("wait 1", "drag Spoon 5 -3", "wait 2.5");
+		Assert.Equal(1, Alpha("Bag (1)"));
+		Play("drag Spoon 0 0", "wait 2.5");
 		Assert.True(Alpha("Bag (1)") < 0.01f && Alpha("SpoonBean") > 0.99f && Playing("PickBeans"));
 		Assert.Equal(-6.4f, At("tk2dCamera").position.x, 2);
+		Play("drag Spoon -3 2", "wait 4");
+		Assert.Equal(0, Alpha("Blend1"));
 		Play("drag Spoon -6 2", "wait 4");
 		Assert.True(Alpha("Blend1") > 0.99f && Alpha("SpoonBean") < 0.01f && Playing("DropBeans"));
 		Assert.Equal(0, At("tk2dCamera").position.x, 2);
@@ -95,6 +99,8 @@ public class GameTests : IDisposable
 		Assert.True(Playing("GrinderSound") && Alpha("BlendMix") > 0.99f);
 		Assert.Equal(-12, At("Blender").position.x, 2);
 		Assert.Equal(-12.8f, At("tk2dCamera").position.x, 2);
+		Play("click Blender");
+		Assert.Equal(1, Alpha("BlenderCap"));
 		Play("drag Blender -11 0", "wait 6");
 		Assert.Equal(1, At("BowlPowder").localScale.x, 2);
 		Assert.Equal(2, At("Bowl").localScale.x, 2);
@@ -107,7 +113,10 @@ public class GameTests : IDisposable
 	[Fact]
 	public void BrewingPoursThePowderThenAHeldHandleFillsTheCup()
 	{
-		PourThePowder();
+		Enter(3);
+		Play("wait 1", "drag PowderBowl 5 -3", "wait 2");
+		Assert.Equal(-3, At("PowderBowl").position.y, 2);
+		Play("drag PowderBowl -1 2.5", "wait 5.5");
 		Assert.Equal(0, At("BowlPowder").localScale.x, 2);
 		Assert.Equal(5.2f, At("PowderBowl").position.x, 2);
 		Assert.True(Playing("Pour") && GameObject.Find("Hint") != null);
@@ -263,8 +272,8 @@ public class GameTests : IDisposable
 		Enter(4);
 		Play("tap 0 0");
 		var image = GameObject.Find("Paint").GetComponent<Paint>().image2d;
-		Assert.Equal(Color.black, image.GetPixel(Screen.width / 2, Screen.height / 2));
-		Assert.NotEqual(Color.black, image.GetPixel(0, 0));
+		Assert.Equal(Color.black, image.ShownPixel(Screen.width / 2, Screen.height / 2));
+		Assert.NotEqual(Color.black, image.ShownPixel(0, 0));
 	}
 
 	[Fact]
