@@ -264,7 +264,6 @@ namespace UnityEngine
 		// Coordinates off the texture are clamped to its edge. SetPixel changes only the texture's copy in memory;
 		// the screen shows it after Apply.
 		public void SetPixel(int x, int y, Color color) { pixels[Index(x, y)] = color; }
-		public Color GetPixel(int x, int y) { return pixels[Index(x, y)]; }
 		public void Apply() { pixels.CopyTo(shown, 0); }
 		// Not Unity's: the host's view of the pixel that the screen shows.
 		public Color ShownPixel(int x, int y) { return shown[Index(x, y)]; }
