@@ -9,14 +9,14 @@ public class Scene3 : MonoBehaviour
 	/// Fill progress from 0 to 1. It is not reset on release, so holding the handle again resumes
 	/// from where it stopped.
 	/// </summary>
-	private float nideel;
+	private float fillProgress;
 	private float cupfilling ;
 	public GameObject hint;
 	// Use this for initialization
 	void Start() 
 	{
 		GameObject.Find("PowderBowl").transform.DOLocalMoveX(1.776081f, 1).SetEase(Ease.OutBack);
-		nideel = 0;
+		fillProgress = 0;
 		hint.SetActive(false);
 		ADScript.Instance.loadInterstitial ();
 	}
@@ -28,11 +28,11 @@ public class Scene3 : MonoBehaviour
 		// from y 3 down to y 2.
 		if(handlePress)
 		{
-			if(nideel <1)
+			if(fillProgress <1)
 			{
-				nideel = nideel + Time.deltaTime * 0.5f;
-				GameObject.Find("CupLayer").transform.localScale = new Vector2(nideel,nideel);
-				GameObject.Find("DepthMask").transform.position = new Vector2(3.53f,3 - nideel);
+				fillProgress = fillProgress + Time.deltaTime * 0.5f;
+				GameObject.Find("CupLayer").transform.localScale = new Vector2(fillProgress,fillProgress);
+				GameObject.Find("DepthMask").transform.position = new Vector2(3.53f,3 - fillProgress);
 			}
 			else
 			{
