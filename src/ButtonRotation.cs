@@ -10,8 +10,7 @@ public class ButtonRotation : MonoBehaviour
     {
         // Starts tilted to the opposite side. With -20, it starts at +20, so the ping-pong swings
         // evenly between +20 and -20 every 0.5 seconds.
-        float startzRotation = rotationValue * (-1);
-        this.gameObject.transform.Rotate(new Vector3(0, 0, startzRotation));
+        this.gameObject.transform.Rotate(new Vector3(0, 0, -rotationValue));
 
         // iTween.RotateTo를 추가 해준다. z축에 대해서 rotationValue까지 time 시간만큼 회전하고, loop를 왔다갔다 해주며, easeType은 linear로 한다.
         iTween.RotateTo(this.gameObject, iTween.Hash("z", rotationValue, "time", time, "looptype", iTween.LoopType.pingPong, "easetype", iTween.EaseType.linear));

@@ -29,7 +29,7 @@ public class FinalScene : MonoBehaviour
 		Debug.Log ("Rect Start");
 		if (x < 2.76f && x > -2.76f && y < 2.4f && y > -3.75f) 
 		{
-			GameObject clone = (GameObject)Instantiate (GameObject.Find ("DepthMask"), new Vector3 (x, y, 0), Quaternion.identity);
+			Instantiate (GameObject.Find ("DepthMask"), new Vector3 (x, y, 0), Quaternion.identity);
 			Debug.Log ("In To The Rect Start");
 		}
 	Debug.Log ("Rect End");

@@ -16,10 +16,9 @@ public class SaveFile : MonoBehaviour {
 		string[] arry = new string[10];
 		for(var i=0; i<arry.Length; i++){
 			arry[i]="Hellow World"+ Environment.NewLine;
-			string str =arry[i];
 			// AppendAllText opens and closes the file on every pass and never truncates, so each
 			// run adds ten more lines.
-			File.AppendAllText(Path.Combine(docpath, "WriteFile.txt"),str);
+			File.AppendAllText(Path.Combine(docpath, "WriteFile.txt"),arry[i]);
 		}
 	}
 
