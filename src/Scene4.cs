@@ -49,7 +49,7 @@ public class Scene4 : MonoBehaviour
 			Destroy (Cup.gameObject);
 			Cup = (GameObject)Instantiate (Cups [num - 1]);
 		}
-		GameObject.Find ("Next").transform.DOLocalMoveX(2.2f,1).SetEase((Ease.OutBounce));
+		GameObject.Find ("Next").transform.DOLocalMoveX(2.2f,1).SetEase(Ease.OutBounce);
 		GameObject.Find ("ButtonSound").GetComponent<AudioSource> ().Play ();
 	}
 	public void CakeBtn(int num)
@@ -62,7 +62,7 @@ public class Scene4 : MonoBehaviour
 			CupCake = (GameObject)Instantiate (Cake [num - 1]);
 		}
 		CupCake.transform.SetParent (GameObject.Find ("ToppingSet").transform);
-		GameObject.Find ("Next").transform.DOLocalMoveX(2.2f,1).SetEase((Ease.OutBounce));
+		GameObject.Find ("Next").transform.DOLocalMoveX(2.2f,1).SetEase(Ease.OutBounce);
 		GameObject.Find ("ButtonSound").GetComponent<AudioSource> ().Play ();
 	}
 	/// <summary>
@@ -73,7 +73,7 @@ public class Scene4 : MonoBehaviour
 	{
 		CupToping = (GameObject)Instantiate (toppings [num - 1]);
 		CupToping.transform.SetParent (GameObject.Find ("ToppingSet").transform);
-		GameObject.Find ("Next").transform.DOLocalMoveX(2.2f,1).SetEase((Ease.OutBounce));
+		GameObject.Find ("Next").transform.DOLocalMoveX(2.2f,1).SetEase(Ease.OutBounce);
 		GameObject.Find ("ButtonSound").GetComponent<AudioSource> ().Play ();
 	}
 	public void IceCreamBtn(int num)
@@ -85,7 +85,7 @@ public class Scene4 : MonoBehaviour
 			CupIceCream = (GameObject)Instantiate (IceCream [num - 1]);
 		}
 		CupIceCream.transform.SetParent (GameObject.Find ("ToppingSet").transform);
-		GameObject.Find ("Next").transform.DOLocalMoveX(2.2f,1).SetEase((Ease.OutBounce));
+		GameObject.Find ("Next").transform.DOLocalMoveX(2.2f,1).SetEase(Ease.OutBounce);
 		GameObject.Find ("ButtonSound").GetComponent<AudioSource> ().Play ();
 	}
 	public void FaceBtn(int num)
@@ -97,7 +97,7 @@ public class Scene4 : MonoBehaviour
 			Destroy (CupFace.gameObject);
 			CupFace = (GameObject)Instantiate (Face [num - 1]);
 		}
-		GameObject.Find ("Next").transform.DOLocalMoveX(2.2f,1).SetEase((Ease.OutBounce));
+		GameObject.Find ("Next").transform.DOLocalMoveX(2.2f,1).SetEase(Ease.OutBounce);
 		GameObject.Find ("ButtonSound").GetComponent<AudioSource> ().Play ();
 	}
 	/// <summary>
